@@ -1,0 +1,46 @@
+using System.Collections;
+using System.Xml;
+
+namespace CynoVik
+{
+    /// <summary>
+    /// Typed list of analyses. ToXml writes them in list order inside one Analyses element.
+    /// </summary>
+    class FrAnalysisCollection : CollectionBase
+    {
+        public FrAnalysis AddNew(int participantID)
+        {
+            // IDs are 1-based and taken from the current count. The first analysis gets 1, the
+            // third gets 3.
+            FrAnalysis analysis = new FrAnalysis(this.Count+1,participantID);
+
+            this.Add(analysis);
+
+            return analysis;
+        }
+
+        public void Add(FrAnalysis analysis)
+        {
+            this.List.Add(analysis);
+        }
+        public void Remove(int index)
+        {
+            this.List.RemoveAt(index);
+        }
+        public FrAnalysis this[int index]
+        {
+            get { return ((FrAnalysis)this.List[index]); }
+        }
+
+        
+        public XmlNode ToXml(XmlDocument xdoc)
+        {
+            XmlNode ret = xdoc.CreateElement("Analyses");
+            foreach (FrAnalysis analysis in this)
+            {
+                ret.AppendChild(analysis.ToXml(xdoc));
+            }
+            return ret;
+        }
+    }
+}

@@ -1,0 +1,76 @@
+using System;
+using System.Collections.Generic;
+using System.Xml;
+
+namespace CynoVik
+{
+    class FrParticipantCollection : System.Collections.CollectionBase
+    {
+        /// <summary>
+        /// Scans every participant on each read, so it costs time proportional to the collection
+        /// size; 0 when empty.
+        /// </summary>
+        private int highestID
+        {
+            get
+            {
+                int highestID = 0;
+                for (int i = 0; i < this.List.Count; i++)
+                    highestID = Math.Max(highestID, ((FrParticipant)List[i]).UniqueID);
+                return highestID;
+            }
+        }
+
+        public FrParticipant AddNew(string ParticipantName)
+        {
+            // New IDs are one above the current maximum, so with IDs 1, 2 and 5 the next
+            // participant gets 6.
+            FrParticipant bl = new FrParticipant(highestID + 1, ParticipantName);
+            this.Add(bl);
+            return bl;
+        }
+
+        public void Add(FrParticipant participant)
+        {
+            // IDs must strictly increase in order of addition; a participant with an ID at or
+            // below the current maximum is rejected even when that ID is unused.
+            if (participant.UniqueID <= highestID)
+                throw new ArgumentException("Participant with ID " + highestID.ToString() + " already exists!");
+
+            this.List.Add(participant);
+        }
+
+        public void Remove(int index)
+        {
+            this.List.RemoveAt(index);
+            return;
+        }
+
+        public FrParticipant this[int index]
+        {
+            get { return ((FrParticipant)this.List[index]); }
+        }
+
+        #region XML
+
+        public XmlNode ToXml(XmlDocument xdoc)
+        {
+            ValidateOrException();
+
+            XmlNode xcoll = xdoc.CreateElement("Participants");
+
+            foreach (FrParticipant item in this)
+            {
+                xcoll.AppendChild(item.ToXml(xdoc));
+            }
+            return xcoll;
+        }
+
+        private void ValidateOrException()
+        {
+            return;
+        }
+        #endregion
+    }
+
+}
