@@ -86,8 +86,9 @@ namespace CynoVik
                 string file_ticks_out = path_ticks_out + "\\" + outfilename + filenum + Path.GetExtension(file_markers);
                 MuHelper.SaveMarkerCollection(file_ticks_out, cutlist);
 
-                // media file
-                string file_media_out = path_media_out + "\\" + outfilename + filenum + Path.GetExtension(file_video);
+                // media file: ffmpeg gets this path as it is, so it is joined with the platform's
+                // own separator.
+                string file_media_out = Path.Combine(path_media_out, outfilename + filenum + Path.GetExtension(file_video));
                 // exec
                 Process p = new Process();
                 // Resolved through the PATH, so ffmpeg has to be reachable from the working

@@ -161,5 +161,66 @@ namespace CynoVik
 
             return ret;
         }
+
+        /// <summary>
+        /// Reads back an Analysis element written by ToXml. The results PartID is not read: it
+        /// follows the IDs.
+        /// </summary>
+        public static FrAnalysis FromXml(XmlNode xn)
+        {
+            FrAnalysis a = new FrAnalysis();
+            a.UniqueID = FrxHelper.xmlid(xn, "UniqueID");
+            a.ParticipantID = FrxHelper.xmlid(xn, "ParticipantID");
+
+            XmlNode ares = xn["AnalysisResults"];
+            a.SessionStartTime = FrxHelper.xmltext(ares, "SessionStartTime");
+            a.HasFixedSessionStartTime = FrxHelper.xmlbool(ares, "HasFixedSessionStartTime");
+            a.FrameRate = FrxHelper.xmldouble(ares, "FrameRate");
+            a.ActualNumberOfResults = FrxHelper.xmlint(ares, "ActualNumberOfResults");
+            a.AverageGenderClassification = FrxHelper.xmldouble(ares, "AverageGenderClassification");
+            a.AverageAgeClassification = FrxHelper.xmldouble(ares, "AverageAgeClassification");
+            a.NumberOfValidResults = FrxHelper.xmlint(ares, "NumberOfValidResults");
+            a.ContainsFacialStateData = FrxHelper.xmlbool(ares, "ContainsFacialStateData");
+            a.ContainsActionUnitData = FrxHelper.xmlbool(ares, "ContainsActionUnitData");
+            a.ContainsGlobalGazeData = FrxHelper.xmlbool(ares, "ContainsGlobalGazeData");
+
+            a.ScoredEventMarkers = FrStartStopMarkerCollection.FromXml(xn["ScoredEventMarkers"]["ScoredStartStopMarkers"]);
+
+            XmlNode iis = xn["ImageSourceData"];
+            a.SourceType = FrxHelper.xmltext(iis, "SourceType");
+            // A missing SourceFilenames element stands for a null array, as ToXml writes it.
+            if (iis["SourceFilenames"] != null)
+            {
+                XmlNodeList srcfn = iis["SourceFilenames"].SelectNodes("string");
+                a.SourceFileNames = new string[srcfn.Count];
+                for (int i = 0; i < srcfn.Count; i++)
+                    a.SourceFileNames[i] = srcfn[i].InnerText;
+            }
+            a.SourceNrOfFrames = FrxHelper.xmlint(iis, "NrOfFrames");
+            a.SourceFrameRate = FrxHelper.xmldouble(iis, "FrameRate");
+            a.SourceSizeWidth = FrxHelper.xmlint(iis["FrameSize"], "Width");
+            a.SourceSizeHeight = FrxHelper.xmlint(iis["FrameSize"], "Height");
+            a.SourceCameraType = FrxHelper.xmltext(iis, "CameraType");
+            a.SourceRecordVideo = FrxHelper.xmlbool(iis, "RecordVideo");
+            a.SourceStreamType = FrxHelper.xmltext(iis, "StreamType");
+            a.SourceStreamIsSecured = FrxHelper.xmlbool(iis, "StreamIsSecured");
+
+            XmlNode ass = xn["AnalysisSettings"];
+            a.SettingsTopBorder = FrxHelper.xmlint(ass, "TopBorder");
+            a.SettingsBottomBorder = FrxHelper.xmlint(ass, "BottomBorder");
+            a.SettingsLeftBorder = FrxHelper.xmlint(ass, "LeftBorder");
+            a.SettingsRightBorder = FrxHelper.xmlint(ass, "RightBorder");
+            a.SettingsEmotionSmoothFactor = FrxHelper.xmldouble(ass, "EmotionSmoothFactor");
+            a.SettingsCharacteristicsSmoothFactor = FrxHelper.xmldouble(ass, "CharacteristicsSmoothFactor");
+            a.SettingsMaxImageResolutionWidth = FrxHelper.xmlint(ass["MaxImageResolution"], "Width");
+            a.SettingsMaxImageResolutionHeight = FrxHelper.xmlint(ass["MaxImageResolution"], "Height");
+            a.SettingsModelName = FrxHelper.xmltext(ass, "ModelName");
+            a.SettingsSmoothenClassifications = FrxHelper.xmlbool(ass, "SmoothenClassifications");
+            a.SettingsVideoSampleRate = FrxHelper.xmltext(ass, "VideoSampleRate");
+            a.SettingsImageRotation = FrxHelper.xmltext(ass, "ImageRotation");
+            a.SettingsLiveCalibration = FrxHelper.xmlbool(ass, "LiveCalibration");
+            a.SettingsCalibrationID = FrxHelper.xmltext(ass, "CalibrationID");
+            return a;
+        }
     }
 }

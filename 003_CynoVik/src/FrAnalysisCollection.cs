@@ -42,5 +42,18 @@ namespace CynoVik
             }
             return ret;
         }
+
+        /// <summary>
+        /// Reads back an Analyses element written by ToXml.
+        /// </summary>
+        public static FrAnalysisCollection FromXml(XmlNode xcoll)
+        {
+            FrAnalysisCollection ret = new FrAnalysisCollection();
+            foreach (XmlNode xn in xcoll.SelectNodes("Analysis"))
+            {
+                ret.Add(FrAnalysis.FromXml(xn));
+            }
+            return ret;
+        }
     }
 }

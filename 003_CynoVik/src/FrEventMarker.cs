@@ -34,5 +34,14 @@ namespace CynoVik
             FrxHelper.xmlappendel(xdoc, ret, "ColorInt", this.ColorInt);
             return ret;
         }
+
+        /// <summary>
+        /// Reads back an EventMarker element written by ToXml.
+        /// </summary>
+        public static FrEventMarker FromXml(XmlNode xn)
+        {
+            return new FrEventMarker(new Guid(FrxHelper.xmltext(xn, "UniqueID")), FrxHelper.xmltext(xn, "UniqueName"),
+                FrxHelper.xmlint(xn, "ColorInt"), FrxHelper.xmlint(xn, "TriggerKey"));
+        }
     }
 }

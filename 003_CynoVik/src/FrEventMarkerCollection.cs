@@ -138,5 +138,18 @@ namespace CynoVik
             }
             return ret;
         }
+
+        /// <summary>
+        /// Reads back an EventMarkers element written by ToXml.
+        /// </summary>
+        public static FrEventMarkerCollection FromXml(XmlNode xcoll)
+        {
+            FrEventMarkerCollection ret = new FrEventMarkerCollection();
+            foreach (XmlNode xn in xcoll.SelectNodes("EventMarker"))
+            {
+                ret.Add(FrEventMarker.FromXml(xn));
+            }
+            return ret;
+        }
     }
 }

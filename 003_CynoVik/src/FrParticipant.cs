@@ -58,5 +58,24 @@ namespace CynoVik
             FrxHelper.xmlappendel(xdoc, ret, "UID", UID);
             return ret;
         }
+
+        /// <summary>
+        /// Reads back a Participant element written by ToXml. UID is not read: it follows the
+        /// analyses.
+        /// </summary>
+        public static FrParticipant FromXml(XmlNode xn)
+        {
+            FrParticipant p = new FrParticipant();
+            p.UniqueID = FrxHelper.xmlid(xn, "UniqueID");
+            XmlNode iinf = xn["ParticipantInformation"];
+            p.ParticipantName = FrxHelper.xmltext(iinf, "ParticipantName");
+            p.ParticipantGender = FrxHelper.xmltext(iinf, "ParticipantGender");
+            p.AutomaticGender = FrxHelper.xmlbool(iinf, "AutomaticGender");
+            p.ParticipantAge = FrxHelper.xmlint(iinf, "ParticipantAge");
+            p.AutomaticAge = FrxHelper.xmlbool(iinf, "AutomaticAge");
+            p.Analyses = FrAnalysisCollection.FromXml(xn["Analyses"]);
+            p.Selected = FrxHelper.xmlbool(xn, "Selected");
+            return p;
+        }
     }
 }

@@ -66,6 +66,19 @@ namespace CynoVik
             return xcoll;
         }
 
+        /// <summary>
+        /// Reads back a Participants element written by ToXml.
+        /// </summary>
+        public static FrParticipantCollection FromXml(XmlNode xcoll)
+        {
+            FrParticipantCollection ret = new FrParticipantCollection();
+            foreach (XmlNode xn in xcoll.SelectNodes("Participant"))
+            {
+                ret.Add(FrParticipant.FromXml(xn));
+            }
+            return ret;
+        }
+
         private void ValidateOrException()
         {
             return;

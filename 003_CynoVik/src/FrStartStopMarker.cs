@@ -34,5 +34,14 @@ namespace CynoVik
             FrxHelper.xmlappendel(xdoc, ret, "MarkerID", this.MarkerID.ToString());
             return ret;
         }
+
+        /// <summary>
+        /// Reads back a StartStopMarker element written by ToXml.
+        /// </summary>
+        public static FrStartStopMarker FromXml(XmlNode xn)
+        {
+            return new FrStartStopMarker(FrxHelper.xmllong(xn, "StartTimeTicks"), FrxHelper.xmllong(xn, "StopTimeTicks"),
+                new Guid(FrxHelper.xmltext(xn, "MarkerID")));
+        }
     }
 }

@@ -73,5 +73,18 @@ namespace CynoVik
             }
             return ret;
         }
+
+        /// <summary>
+        /// Reads back a ScoredStartStopMarkers element written by ToXml.
+        /// </summary>
+        public static FrStartStopMarkerCollection FromXml(XmlNode xcoll)
+        {
+            FrStartStopMarkerCollection ret = new FrStartStopMarkerCollection();
+            foreach (XmlNode xn in xcoll.SelectNodes("StartStopMarker"))
+            {
+                ret.Add(FrStartStopMarker.FromXml(xn));
+            }
+            return ret;
+        }
     }
 }

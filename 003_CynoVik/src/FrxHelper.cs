@@ -42,5 +42,35 @@ namespace CynoVik
             parent.AppendChild(el);
             return el;
         }
+
+        // Readers of the child elements that the overloads above write, each in the same format.
+        public static string xmltext(XmlNode parent, string name)
+        {
+            return parent[name].InnerText;
+        }
+        public static long xmllong(XmlNode parent, string name)
+        {
+            return long.Parse(xmltext(parent, name), System.Globalization.CultureInfo.InvariantCulture);
+        }
+        public static int xmlint(XmlNode parent, string name)
+        {
+            return (int)xmllong(parent, name);
+        }
+        public static bool xmlbool(XmlNode parent, string name)
+        {
+            return XmlConvert.ToBoolean(xmltext(parent, name));
+        }
+        public static double xmldouble(XmlNode parent, string name)
+        {
+            return double.Parse(xmltext(parent, name), System.Globalization.CultureInfo.GetCultureInfo("en-GB"));
+        }
+        /// <summary>
+        /// Reads an ID written as prefixed text, for example 3 from "Participant 3".
+        /// </summary>
+        public static int xmlid(XmlNode parent, string name)
+        {
+            string text = xmltext(parent, name);
+            return int.Parse(text.Substring(text.LastIndexOf(' ') + 1), System.Globalization.CultureInfo.InvariantCulture);
+        }
     }
 }

@@ -212,14 +212,28 @@ namespace CynoVik
             ParseXml(xn);
         }
 
+        /// <summary>
+        /// Reads back every value that ToXml writes; UID follows the participants and Stimuli is
+        /// always empty.
+        /// </summary>
         private void ParseXml(XmlNode xproject)
         {
+            alreadyAdding = FrxHelper.xmlbool(xproject, "alreadyAdding");
+            frxVersion = FrxHelper.xmltext(xproject, "FRXVersion");
+            ProjectName = FrxHelper.xmltext(xproject, "ProjectName");
+            ProjectFolder = FrxHelper.xmltext(xproject, "ProjectFolder");
+            ProjectFilename = FrxHelper.xmltext(xproject, "ProjectFilename");
+            Participants = FrParticipantCollection.FromXml(xproject["Participants"]);
+            EventMarkers = FrEventMarkerCollection.FromXml(xproject["EventMarkers"]);
         }
         private void WriteMetaXMLFile(System.IO.Stream fstream)
         {
             //Создаем поток для записи
             XmlWriterSettings settings = new XmlWriterSettings();
             settings.Indent = true;
+            // Meta.xml holds the Project element alone: validateXmlProjectStructure rejects a
+            // document with a leading XML declaration.
+            settings.OmitXmlDeclaration = true;
             XmlWriter writer = XmlWriter.Create(fstream, settings);
             //Запись данных
             XmlDocument xdoc = ToXmlDoc();
