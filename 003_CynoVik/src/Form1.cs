@@ -65,6 +65,14 @@ namespace CynoVik
             project.FileSave();
         }
 
+        /// <summary>
+        /// Saves an opened or already saved project in place.
+        /// </summary>
+        internal void SaveProject()
+        {
+            project.FileSave();
+        }
+
         private void showParticipants()
         {
             lstParticipants.Items.Clear();
@@ -142,7 +150,7 @@ namespace CynoVik
             run(() =>
             {
                 if (project.ProjectFilename != "")
-                    project.FileSave();
+                    SaveProject();
                 else
                 {
                     string path = askPath(new SaveFileDialog(), "Save project", "FRX project (*.frx)|*.frx");
