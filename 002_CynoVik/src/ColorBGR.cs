@@ -1,5 +1,7 @@
 using System;
+using System.ComponentModel; // for the grid's text conversion
 using System.Drawing; // for converting Colors
+using System.Globalization;
 
 namespace CynoVik
 {
@@ -8,6 +10,7 @@ namespace CynoVik
     /// type.
     /// </summary>
     [Serializable]
+    [TypeConverter(typeof(ColorBGRConverter))]
     public struct ColorBGR
     {
         #region members private
@@ -156,5 +159,22 @@ namespace CynoVik
             throw new FormatException("Invalid format for color.");
         }
         #endregion
+    }
+
+    /// <summary>
+    /// Turns text typed into a grid cell into a ColorBGR through Parse, as the marker panel's help
+    /// text describes. Mono's grid does not look for the Parse method by itself.
+    /// </summary>
+    public class ColorBGRConverter : TypeConverter
+    {
+        public override bool CanConvertFrom(ITypeDescriptorContext context, Type sourceType)
+        {
+            return sourceType == typeof(String) || base.CanConvertFrom(context, sourceType);
+        }
+        public override object ConvertFrom(ITypeDescriptorContext context, CultureInfo culture, object value)
+        {
+            String s = value as String;
+            return s != null ? ColorBGR.Parse(s) : base.ConvertFrom(context, culture, value);
+        }
     }
 }
