@@ -16,12 +16,6 @@ namespace DirectX.Capture
     /// </summary>
     public class Filter
     {
-        public readonly string Name;
-
-        public Filter(string name)
-        {
-            Name = name;
-        }
     }
 
     /// <summary>
@@ -29,8 +23,8 @@ namespace DirectX.Capture
     /// </summary>
     public static class Filters
     {
-        public static readonly IList<Filter> VideoInputDevices = new Filter[] { new Filter("Stand-in video device") };
-        public static readonly IList<Filter> AudioInputDevices = new Filter[] { new Filter("Stand-in audio device") };
+        public static readonly IList<Filter> VideoInputDevices = new Filter[] { new Filter() };
+        public static readonly IList<Filter> AudioInputDevices = new Filter[] { new Filter() };
     }
 
     /// <summary>
