@@ -331,7 +331,9 @@ namespace CynoVik
                     mt.UniqueID = (Guid)r["UniqueID"];
                 if (hasDisplaycol)
                     mt.DisplayColor = (ColorBGR)r["DisplayColor"];
-                if (hasTrigKey)
+                // A key of 0 is the unset key that CreateNew without autofill stores; it stays
+                // unset, as the setter takes keys from 48 only.
+                if (hasTrigKey && (int)r["TriggerKey"] != 0)
                     mt.TriggerKey = (int)r["TriggerKey"];
                 if (hasDefDur)
                     mt.DefaultDurationTicks = (long)r["DefaultDurationTicks"];

@@ -109,9 +109,8 @@ namespace CynoVik
 			MuStartStopMarkerCollection mcoll = new MuStartStopMarkerCollection();
 
 			foreach(MuStartStopMarker m in this) {
-				// For start-only markers the stop is 0, so they pass the end bound and only the
-				// start limits inclusion.
-				if(m.StartTimeTicks >= startticks && m.StopTimeTicks <= endticks) {
+				// For start-only markers the stop is 0, so the start is held to both bounds.
+				if(m.StartTimeTicks >= startticks && m.StartTimeTicks <= endticks && m.StopTimeTicks <= endticks) {
 					mcoll.Add(m);
 				}
 			}
@@ -124,15 +123,18 @@ namespace CynoVik
 		/// <param name="offset">Shift by how many ticks?</param>
 		public void ShiftTimecodes(long offset)
 		{
+			// Every marker is checked before any is shifted, so an invalid offset leaves the
+			// collection as it was. A stop of 0 means "no stop" and is not shifted.
 			foreach (MuStartStopMarker m in this) {
-				// Markers already shifted keep their new times when a later one throws; the
-				// collection is left partly shifted.
-				m.StartTimeTicks += offset;
-				m.StopTimeTicks += offset;
 				// The non-short-circuit | still only compares two longs, so it behaves like ||.
-				if(m.StartTimeTicks < 0 | m.StopTimeTicks < 0) {
+				if(m.StartTimeTicks + offset < 0 | (m.StopTimeTicks != 0 && m.StopTimeTicks + offset < 0)) {
 					throw new ArgumentOutOfRangeException("Marker.Timecodes", "Marker start or stop timecode negative, invalid offset shift.");
 				}
+			}
+			foreach (MuStartStopMarker m in this) {
+				m.StartTimeTicks += offset;
+				if (m.StopTimeTicks != 0)
+					m.StopTimeTicks += offset;
 			}
 		}
 

@@ -149,8 +149,8 @@ namespace CynoVik {
 		private void timerTick(object sender, System.Timers.ElapsedEventArgs e)
 		{
 			// The timer is off while a tick runs, so ticks never overlap on the thread pool; it is
-			// re-enabled at the end, which means StopWhenReady can be undone by a tick still
-			// running.
+			// re-enabled at the end only while the tracker is running, so a StopWhenReady during a
+			// tick holds.
 			this.timer.Enabled = false;
 
 			DateTime now = DateTime.UtcNow;
@@ -161,10 +161,11 @@ namespace CynoVik {
 			try {
 				currcol = this.sensor.GetPixel();
 			} catch(Exception) {
-				// The handler runs on a timer thread, not the UI thread; after Exit the tick still
-				// continues with an Empty color.
+				// The handler runs on a timer thread, not the UI thread; the tick ends here, with
+				// no color change and the timer left off.
 				MessageBox.Show("PixelTracker: Critical internal error, maybe system entered standby? Exiting.");
 				Application.Exit();
+				return;
 			}
 
 			// Color equality also compares name and known-color state, so the same ARGB from
@@ -198,7 +199,8 @@ namespace CynoVik {
 			this.avgFPS = sumFPS;
 
 			//loop
-			this.timer.Enabled = true;
+			if (this.isRunning)
+				this.timer.Enabled = true;
 		}
 
 	}

@@ -42,15 +42,14 @@ namespace CynoVik
         /// </summary>
         public static Color GetPixel(Point pos)
         {
-            Bitmap b = new Bitmap(1, 1);
-            Graphics g = Graphics.FromImage(b);
+            using (Bitmap b = new Bitmap(1, 1))
+            using (Graphics g = Graphics.FromImage(b))
+            {
+                g.CopyFromScreen(pos, Point.Empty, b.Size);
+                Color pixColor = b.GetPixel(0, 0);
 
-            g.CopyFromScreen(pos, Point.Empty, b.Size);
-            Color pixColor = b.GetPixel(0, 0);
-
-            g.Dispose();
-            b.Dispose();
-            return pixColor;
+                return pixColor;
+            }
         }
     }
 }

@@ -464,10 +464,10 @@ namespace CynoVik
         private string escape(string data, string separator = ";")
         {
             // Quotes are stripped rather than doubled, so a field never contains a quote
-            // character. Only a field holding the separator or a newline is wrapped, for example
-            // a;b becomes "a;b".
+            // character. Only a field holding the separator, a newline or "//" (a comment to the
+            // loader) is wrapped, for example a;b becomes "a;b".
             data = data.Replace("\"", "");
-            if (data.Contains(separator) || data.Contains("\n"))
+            if (data.Contains(separator) || data.Contains("\n") || data.Contains("//"))
             {
                 return "\"" + data + "\"";
             }
@@ -606,9 +606,10 @@ namespace CynoVik
             if (conf.CaptureScreen)
             {
                 addRecord(conf.PxTriggerEndColor);
-                // The ticks file is closed but the field keeps the closed writer. The next Run
-                // replaces it before any further record is written.
+                // The ticks file is closed and the field cleared, so a record written before the
+                // next Run (an error row after a re-arm) opens the next ticks file.
                 filerecords.Close();
+                filerecords = null;
             }
             MuPerformance.Log("muCap\tStopComplete", TimecodeCurrentAccurateTime.Ticks);
             // With MultiRecord, the module returns to Ready for the next take instead of reaching

@@ -153,6 +153,19 @@ namespace muCap.Tests
         }
 
         [Fact]
+        public void PixelTracker_StoppedDuringATick_StaysStopped()
+        {
+            PixelTracker tracker = new PixelTracker(screen.PointToScreen(new Point(60, 60)));
+            int changes = 0;
+            tracker.PixelColorChanged += (s, e) => { changes++; tracker.StopWhenReady(); };
+            tracker.Run();
+            show(Marker, () => changes == 1);
+            screen.BackColor = Undefined;
+            screen.Refresh();
+            Assert.False(PumpUntil(() => changes > 1, 500));
+        }
+
+        [Fact]
         public void StatusWindow_RefusesToCloseUntilQuitIsAllowed()
         {
             MuConf conf = config(false, false);
