@@ -74,10 +74,9 @@ namespace CynoVik
         {
             XmlNode ret = xdoc.CreateElement("Analysis");
 
-            // Both IDs are written as prefixed text, for example "Analysis 1" and "Participant 2",
-            // not as bare numbers.
-            FrxHelper.xmlappendel(xdoc, ret, "UniqueID", "Analysis " + UniqueID);
-            FrxHelper.xmlappendel(xdoc, ret, "ParticipantID", "Participant " + ParticipantID);
+            // Both IDs are written as bare numbers, the form the results part names use.
+            FrxHelper.xmlappendel(xdoc, ret, "UniqueID", UniqueID);
+            FrxHelper.xmlappendel(xdoc, ret, "ParticipantID", ParticipantID);
 
             XmlNode ares = xdoc.CreateElement("AnalysisResults");
             FrxHelper.xmlappendel(xdoc, ares, "SessionStartTime", SessionStartTime);
@@ -169,8 +168,8 @@ namespace CynoVik
         public static FrAnalysis FromXml(XmlNode xn)
         {
             FrAnalysis a = new FrAnalysis();
-            a.UniqueID = FrxHelper.xmlid(xn, "UniqueID");
-            a.ParticipantID = FrxHelper.xmlid(xn, "ParticipantID");
+            a.UniqueID = FrxHelper.xmlint(xn, "UniqueID");
+            a.ParticipantID = FrxHelper.xmlint(xn, "ParticipantID");
 
             XmlNode ares = xn["AnalysisResults"];
             a.SessionStartTime = FrxHelper.xmltext(ares, "SessionStartTime");

@@ -1,3 +1,4 @@
+using System;
 using System.Collections;
 using System.Xml;
 
@@ -10,9 +11,12 @@ namespace CynoVik
     {
         public FrAnalysis AddNew(int participantID)
         {
-            // IDs are 1-based and taken from the current count. The first analysis gets 1, the
-            // third gets 3.
-            FrAnalysis analysis = new FrAnalysis(this.Count+1,participantID);
+            // IDs are 1-based, one above the highest ID in the list, so an ID freed by a removal
+            // is not given again. The first analysis gets 1, the third gets 3.
+            int highestID = 0;
+            foreach (FrAnalysis a in this)
+                highestID = Math.Max(highestID, a.UniqueID);
+            FrAnalysis analysis = new FrAnalysis(highestID+1,participantID);
 
             this.Add(analysis);
 

@@ -43,9 +43,8 @@ namespace CynoVik
         public XmlNode ToXml(XmlDocument xdoc)
         {
             XmlNode ret = xdoc.CreateElement("Participant");
-            // Written as text such as "Participant 3", the same form FrAnalysis uses for
-            // ParticipantID.
-            FrxHelper.xmlappendel(xdoc, ret, "UniqueID", "Participant "+ UniqueID);
+            // Written as a bare number, the same form FrAnalysis uses for ParticipantID.
+            FrxHelper.xmlappendel(xdoc, ret, "UniqueID", UniqueID);
             XmlNode iinf = xdoc.CreateElement("ParticipantInformation");
             FrxHelper.xmlappendel(xdoc, iinf, "ParticipantName", ParticipantName);
             FrxHelper.xmlappendel(xdoc, iinf, "ParticipantGender", ParticipantGender);
@@ -66,7 +65,7 @@ namespace CynoVik
         public static FrParticipant FromXml(XmlNode xn)
         {
             FrParticipant p = new FrParticipant();
-            p.UniqueID = FrxHelper.xmlid(xn, "UniqueID");
+            p.UniqueID = FrxHelper.xmlint(xn, "UniqueID");
             XmlNode iinf = xn["ParticipantInformation"];
             p.ParticipantName = FrxHelper.xmltext(iinf, "ParticipantName");
             p.ParticipantGender = FrxHelper.xmltext(iinf, "ParticipantGender");

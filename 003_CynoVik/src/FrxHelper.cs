@@ -64,13 +64,5 @@ namespace CynoVik
         {
             return double.Parse(xmltext(parent, name), System.Globalization.CultureInfo.GetCultureInfo("en-GB"));
         }
-        /// <summary>
-        /// Reads an ID written as prefixed text, for example 3 from "Participant 3".
-        /// </summary>
-        public static int xmlid(XmlNode parent, string name)
-        {
-            string text = xmltext(parent, name);
-            return int.Parse(text.Substring(text.LastIndexOf(' ') + 1), System.Globalization.CultureInfo.InvariantCulture);
-        }
     }
 }

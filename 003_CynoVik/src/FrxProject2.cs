@@ -39,9 +39,9 @@ namespace CynoVik
 
         private void Close(bool discardUnsavedChanges = false)
         {
-            // Throws only when the caller asks to discard and changes are pending; Dispose passes
-            // false and never throws here.
-            if (discardUnsavedChanges && _unsavedChanges) throw new System.InvalidOperationException("Unsaved changes. Explicitly discard if desired.");
+            // Throws when changes are pending and the caller does not ask to discard them; Dispose
+            // passes false, so it refuses to drop unsaved changes.
+            if (!discardUnsavedChanges && _unsavedChanges) throw new System.InvalidOperationException("Unsaved changes. Explicitly discard if desired.");
         }
 
         #endregion
@@ -87,8 +87,8 @@ namespace CynoVik
                 if (readmeEntry == null || ziparchive.GetEntry("[Content_Types].xml") == null)
                     throw new FileLoadException("Error loading " + filename + ". Not a FaceReader 5 project file.");
 
-                System.IO.Stream fstream = readmeEntry.Open();
-                p.ReadMetaXMLFile(fstream);
+                using (System.IO.Stream fstream = readmeEntry.Open())
+                    p.ReadMetaXMLFile(fstream);
 
                 p.ProjectFilename = filename;
                 return p;
@@ -234,6 +234,8 @@ namespace CynoVik
             // Meta.xml holds the Project element alone: validateXmlProjectStructure rejects a
             // document with a leading XML declaration.
             settings.OmitXmlDeclaration = true;
+            // Disposing the writer closes the entry stream too.
+            settings.CloseOutput = true;
             XmlWriter writer = XmlWriter.Create(fstream, settings);
             //Запись данных
             XmlDocument xdoc = ToXmlDoc();

@@ -98,6 +98,19 @@ namespace frxBuilder.Tests
             Assert.Equal(new[] { "12340000", "32340000", IdA }, scored[0].ChildNodes.Cast<XmlNode>().Select(n => n.InnerText));
             Assert.Equal(new[] { "60000000", IdB }, new[] { scored[1]["StartTimeTicks"].InnerText, scored[1]["MarkerID"].InnerText });
             Assert.Equal(new[] { IdA, IdB }, xd.SelectNodes("/Project/EventMarkers/EventMarker/UniqueID").Cast<XmlNode>().Select(n => n.InnerText));
+            // IDs are bare numbers, as the results part names P2A1.xml carry them.
+            Assert.Equal(new[] { "2", "1", "2" }, new[] { "//Participant[2]/UniqueID", "//Participant[2]//Analysis/UniqueID", "//Participant[2]//Analysis/ParticipantID" }
+                .Select(x => xd.SelectSingleNode(x).InnerText));
+        }
+
+        [Fact]
+        public void AnAnalysisAddedAfterARemoval_GetsAnIDOfItsOwn()
+        {
+            FrParticipant participant = new FrParticipant(1, "p1");
+            for (int i = 0; i < 3; i++)
+                participant.AddNewAnalysis();
+            participant.Analyses.Remove(0);
+            Assert.Equal("P1A4.xml", participant.AddNewAnalysis().StorableResultsPartID);
         }
 
         [Fact]
