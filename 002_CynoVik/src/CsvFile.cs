@@ -22,27 +22,33 @@ namespace CynoVik
             if (data.Columns.Count == 0)
                 throw new ArgumentException("Save CSV " + file + ": no columns in table");
             StreamWriter sw = new StreamWriter(file, false, Encoding.Default);
-            sw.AutoFlush = true;
-            int colCount = data.Columns.Count;
-            for (int i = 0; i < colCount; i++)
+            try
             {
-                sw.Write(escape(data.Columns[i].ColumnName, separator));
-                if (i < colCount - 1)
-                    sw.Write(separator);
-            }
-            foreach (DataRow row in data.Rows)
-            {
-                sw.WriteLine();
+                sw.AutoFlush = true;
+                int colCount = data.Columns.Count;
                 for (int i = 0; i < colCount; i++)
                 {
-                    var v = row[i];
-                    sw.Write(escape(v.ToString(), separator));
+                    sw.Write(escape(data.Columns[i].ColumnName, separator));
                     if (i < colCount - 1)
                         sw.Write(separator);
                 }
+                foreach (DataRow row in data.Rows)
+                {
+                    sw.WriteLine();
+                    for (int i = 0; i < colCount; i++)
+                    {
+                        var v = row[i];
+                        sw.Write(escape(v.ToString(), separator));
+                        if (i < colCount - 1)
+                            sw.Write(separator);
+                    }
+                }
             }
-            sw.Close();
-            sw.Dispose();
+            finally
+            {
+                sw.Close();
+                sw.Dispose();
+            }
         }
 
         /// <summary>
@@ -54,16 +60,22 @@ namespace CynoVik
         public static void SaveDic(Dictionary<object, object> dic, string file, string separator = ";")
         {
             StreamWriter sw = new StreamWriter(file, false, Encoding.Default);
-            sw.AutoFlush = true;
-            foreach (KeyValuePair<object, object> kvp in dic)
+            try
             {
-                sw.Write(escape(kvp.Key.ToString(), separator));
-                sw.Write(separator);
-                sw.Write(escape(kvp.Value.ToString(), separator));
-                sw.WriteLine();
+                sw.AutoFlush = true;
+                foreach (KeyValuePair<object, object> kvp in dic)
+                {
+                    sw.Write(escape(kvp.Key.ToString(), separator));
+                    sw.Write(separator);
+                    sw.Write(escape(kvp.Value.ToString(), separator));
+                    sw.WriteLine();
+                }
             }
-            sw.Close();
-            sw.Dispose();
+            finally
+            {
+                sw.Close();
+                sw.Dispose();
+            }
 
         }
 
@@ -82,7 +94,9 @@ namespace CynoVik
             bool skipVoidLines = true;
             char sepChar = separator.ToCharArray()[0];
 
-            StreamReader sr = new StreamReader(file);
+            // The same code page that the Save methods write; a file with a byte order mark is
+            // read by its mark.
+            StreamReader sr = new StreamReader(file, Encoding.Default);
             List<string[]> lineList = new List<string[]>();
             bool quotedContent = false;
             bool hasComment = false;
@@ -102,6 +116,9 @@ namespace CynoVik
                 }
                 else if (currC == '\n') //newline: if the line ended now, save it to list
                 {
+                    //a single slash right before the newline is data, not a comment
+                    if (maybeComment)
+                        currData.Append('/');
                     maybeComment = false;
                     hasComment = false;
                     //we will save line to list if it is not empty line or empty lines should not be skipped
@@ -143,6 +160,8 @@ namespace CynoVik
                     }
                 }
             }
+            if (maybeComment)//a single slash at the very end is data too
+                currData.Append('/');
             if ((currentLine.Count != 0 || currData.Length != 0))//something still in memory? (file does not end with a newline)
             {//so save what we have
                 currentLine.Add(currData.ToString());
@@ -299,7 +318,8 @@ namespace CynoVik
         {
             if (data.Contains("\""))
                 throw new ArgumentException("Invalid data: contains quotes (\" disallowed, ' allowed).");
-            if (data.Contains(separator) || data.Contains("\n"))
+            // Quoted also when it holds "//", which the loader would otherwise take for a comment.
+            if (data.Contains(separator) || data.Contains("\n") || data.Contains("//"))
                 return "\"" + data + "\"";
             else
                 return data;

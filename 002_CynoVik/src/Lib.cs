@@ -11,7 +11,7 @@ namespace CynoVik
     /// Logging class for muCap. To be instanced somewhere early. Writes to log file and console.
     /// Uses 5 levels.
     /// </summary>
-    public class Log
+    public class Log : IDisposable
     {
         private System.IO.StreamWriter sLog;
         private ErrLevel fileLogLevel = ErrLevel.Log;
@@ -138,6 +138,14 @@ namespace CynoVik
 
         ~Log()
         {
+        }
+
+        /// <summary>
+        /// Closes the log file, so it can be opened again.
+        /// </summary>
+        public void Dispose()
+        {
+            sLog.Dispose();
         }
 
         private String enToStr(ErrLevel level)

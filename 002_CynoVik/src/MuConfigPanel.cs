@@ -208,8 +208,8 @@ namespace CynoVik
 
         /// <summary>
         /// Accepts "x,y" or "x;y". For example, "20,24" becomes Point(20,24). Empty text leaves
-        /// e.Value as the empty string. Input with only one number throws on sp[1] and is swallowed
-        /// like the range checks below, so e.Value stays the raw string.
+        /// e.Value as the empty string. Input with only one number throws on sp[1] and is caught
+        /// like the range checks below, so e.Value keeps the current position.
         /// </summary>
         private void binPos_Parse(object sender, ConvertEventArgs e)
         {
@@ -233,6 +233,7 @@ namespace CynoVik
             }
             catch
             {
+                e.Value = conf.ScreenPixelPos;
             }
 
         }

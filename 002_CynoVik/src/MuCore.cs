@@ -160,7 +160,7 @@ namespace CynoVik
                 MuEventMarker def = markerDefs[m.MarkerColor];
                 // special case: 0 means end time to infinity (last record)
                 if(def.DefaultDurationTicks == 0)
-                    m.StopTimeTicks = oneHalfDay; // about 10 hours
+                    m.StopTimeTicks = m.StartTimeTicks + oneHalfDay; // about 10 hours
                 else
                     m.StopTimeTicks = m.StartTimeTicks + def.DefaultDurationTicks;
                 // fix if no current marker is set

@@ -336,7 +336,9 @@ namespace CynoVik
                     m.UniqueID = (Guid)r["UniqueID"];
                 if (useDisplayColor)
                     m.DisplayColor = (ColorBGR)r["DisplayColor"];
-                if (useKey)
+                // A key of 0 is the unset key that the constructors store; it stays unset, as
+                // the setter takes keys from 48 only.
+                if (useKey && (int)r["TriggerKey"] != 0)
                     m.TriggerKey = (int)r["TriggerKey"];
                 if (useDefaultDuration)
                     m.DefaultDurationTicks = (Int64)r["DefaultDurationTicks"];

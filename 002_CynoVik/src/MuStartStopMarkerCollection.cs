@@ -161,8 +161,8 @@ namespace CynoVik
             foreach(MuStartStopMarker m in this)
             {
                 // Only markers lying wholly inside the range are kept. A marker that crosses
-                // either edge is left out.
-                if(m.StartTimeTicks >= startticks && m.StopTimeTicks <= endticks)
+                // either edge is left out; a start-only marker (stop 0) by its start.
+                if(m.StartTimeTicks >= startticks && m.StartTimeTicks <= endticks && m.StopTimeTicks <= endticks)
                     ret.Add(m);
             }
             return ret;
@@ -171,15 +171,20 @@ namespace CynoVik
         /// <exception cref="ArgumentOutOfRangeException">If this operation produces invalid markers.</exception>
         public void ShiftTimecodes(Int64 offset)
         {
-            // The markers are changed in place. If a shift makes a time negative, the method
-            // throws after that marker has already been changed, and earlier markers stay shifted.
+            // The markers are changed in place, but only after every one is checked, so a shift
+            // that would make a time negative throws and leaves the list as it was. A stop of 0
+            // means "no stop" and is not shifted.
+            foreach (MuStartStopMarker m in this)
+            {
+                // This uses the non-short-circuit |, so both conditions are always evaluated.
+                if (m.StartTimeTicks + offset < 0 | (m.StopTimeTicks != 0 && m.StopTimeTicks + offset < 0))
+                    throw new ArgumentOutOfRangeException("Marker.Timecodes", "Marker start or stop timecode negative, invalid offset shift.");
+            }
             foreach (MuStartStopMarker m in this)
             {
                 m.StartTimeTicks += offset;
-                m.StopTimeTicks += offset;
-                // This uses the non-short-circuit |, so both conditions are always evaluated.
-                if (m.StartTimeTicks < 0 | m.StopTimeTicks < 0)
-                    throw new ArgumentOutOfRangeException("Marker.Timecodes", "Marker start or stop timecode negative, invalid offset shift.");
+                if (m.StopTimeTicks != 0)
+                    m.StopTimeTicks += offset;
             }
         }
         #endregion

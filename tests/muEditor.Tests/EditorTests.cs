@@ -75,6 +75,18 @@ namespace muEditor.Tests
         }
 
         [Fact]
+        public void Markers_WithoutKeysOrWithSlashesInAName_SaveAndOpenAgain()
+        {
+            form.OpenMarkers(file("nokeys.csv", "MarkerColor;UniqueName;UniqueID", "10,20,30;\"see http://x\";11111111-1111-1111-1111-111111111111"));
+            string saved = Path.Combine(dir, "saved.csv"), again = Path.Combine(dir, "again.csv");
+            form.SaveMarkers(saved);
+            form.OpenMarkers(saved);
+            form.SaveMarkers(again);
+            Assert.Equal(File.ReadAllLines(saved), File.ReadAllLines(again));
+            Assert.Contains("\"see http://x\"", File.ReadAllText(again));
+        }
+
+        [Fact]
         public void CutVideo_CutsClipsByTheDefinedMarkers_WithShiftedMarkerFiles()
         {
             string video = Path.Combine(dir, "rec.avi");

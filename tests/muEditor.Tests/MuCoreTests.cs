@@ -41,7 +41,8 @@ namespace muEditor.Tests
             // B has no duration: open-ended, cut back to one tick before the next marker.
             Assert.Equal(new[] { 10 * S, 15 * S - 1 }, new[] { list[1].StartTimeTicks, list[1].StopTimeTicks });
             Assert.Equal(17 * S, list[2].StopTimeTicks);
-            Assert.Equal(MuCore.TICKS_ONE_MINUTE * 600, list[3].StopTimeTicks);
+            // The last B is open-ended: about ten hours from its start.
+            Assert.Equal(30 * S + MuCore.TICKS_ONE_MINUTE * 600, list[3].StopTimeTicks);
         }
 
         [Fact]
@@ -49,6 +50,19 @@ namespace muEditor.Tests
         {
             MuStartStopMarkerCollection list = markers(A, 2.0, B, 1.0);
             Assert.Throws<ArgumentException>(() => MuCore.MuStartStopMarkerCollection_BuildMarkerTimes(ref list, definitions()));
+        }
+
+        [Fact]
+        public void StartOnlyMarkers_StayInTheirInterval_AndAShiftChangesAllOrNothing()
+        {
+            MuStartStopMarkerCollection list = markers(B, 5.0, A, 1.0, A, 20.0);
+            list[0].StopTimeTicks = 6 * S;
+            Assert.Equal(2, list.GetSubInterval(0, 10 * S).Count);
+
+            Assert.Throws<ArgumentOutOfRangeException>(() => list.ShiftTimecodes(-2 * S));
+            Assert.Equal(5 * S, list[0].StartTimeTicks);
+            list.ShiftTimecodes(-S);
+            Assert.Equal(new[] { 4 * S, 5 * S, 0, 0 }, new[] { list[0].StartTimeTicks, list[0].StopTimeTicks, list[1].StartTimeTicks, list[1].StopTimeTicks });
         }
 
         [Fact]
