@@ -19,7 +19,7 @@ namespace CynoVik
 				_markerColor = value;
 			}
 		}
-		private ColorBGR _markerColor = (ColorBGR)Color.Empty;
+		private ColorBGR _markerColor = Color.Empty;
 
 		/// <summary>The unique, human readable name of this type of marker</summary>
 		public string UniqueName
@@ -63,7 +63,7 @@ namespace CynoVik
 				_displayColor = value;
 			}
 		}
-		private ColorBGR _displayColor = (ColorBGR)Color.Empty;
+		private ColorBGR _displayColor = Color.Empty;
 
 		/// <summary>Key code to trigger this marker type. Has to be a number > 31 for compatibility with FaceReader utilities (=ASCII range).</summary>
 		public int TriggerKey
@@ -122,7 +122,7 @@ namespace CynoVik
 			this._markerColor = markerColor;
 			this._UniqueName = uniqueName;
 			this._UniqueID = uniqueID;
-			this._displayColor = (ColorBGR)dispCol;
+			this._displayColor = dispCol;
 			// Bypasses the TriggerKey setter check, which lets CreateNew without autofill store 0.
 			this._TriggerKey = triggerKey;
 			this.DefaultDurationTicks = defaultDurationTicks;

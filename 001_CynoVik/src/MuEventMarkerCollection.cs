@@ -21,9 +21,9 @@ namespace CynoVik
         {
             // Without autofill every field stays empty, so the resulting marker fails
             // ValidateOrException until name, color and ID are set.
-            ColorBGR markerColor = (ColorBGR)Color.Empty;
+            ColorBGR markerColor = Color.Empty;
             Guid uniqueID = Guid.Empty;
-            ColorBGR disColor = (ColorBGR)Color.Empty;
+            ColorBGR disColor = Color.Empty;
             int triggerKey = 0;
             long durTicks = 0L;
 
@@ -39,9 +39,7 @@ namespace CynoVik
                 durTicks = MuCore.SecsToTicks(10.0); //10s
             }
 
-            MuEventMarker mt = new MuEventMarker(markerColor, UniqueName, uniqueID, (Color)disColor, triggerKey, durTicks);
-
-            return mt;
+            return new MuEventMarker(markerColor, UniqueName, uniqueID, disColor, triggerKey, durTicks);
         }
 
 
@@ -77,15 +75,14 @@ namespace CynoVik
 
         private ColorBGR NextSuggestedColor()
         {
-            return (ColorBGR)Color.Black;
+            return Color.Black;
         }
 
         private ColorBGR NextSuggestedDisplayColor()
         {
             // rnd.Next() is non-negative, so the value handed to ColorBGR.From never has its top
             // bit set.
-            int jetzt = rnd.Next();
-            return ColorBGR.From(jetzt);
+            return ColorBGR.From(rnd.Next());
         }
 
 
@@ -178,12 +175,12 @@ namespace CynoVik
                     }
                 }
                 // Guid.Empty is rejected even when it is unique, because it is the unset default.
-                validIDs = validIDs && !this._hasDuplicateIDs;
+                validIDs = validIDs && !this.HasDuplicateIDs;
                 return validIDs;
             }
         }
 
-        private bool _hasDuplicateIDs
+        private bool HasDuplicateIDs
         {
             get
             {

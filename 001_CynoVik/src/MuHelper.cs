@@ -16,9 +16,7 @@ namespace CynoVik
 		{
 			// Missing columns are caught first by validateMinimalMarkerTypes and then again by
 			// FromDataTable.
-			DataTable dt = MuHelper.LoadMarkerTypesAsDT(csvFile);
-			MuEventMarkerCollection mdc = MuEventMarkerCollection.FromDataTable(dt);
-			return mdc;
+			return MuEventMarkerCollection.FromDataTable(LoadMarkerTypesAsDT(csvFile));
 		}
 
 		/// <summary>Overwrites any existing file. Will fail if marker definitions are invalid.</summary>
@@ -58,16 +56,13 @@ namespace CynoVik
 
 		/// <summary>Loads a given semicolon delimited marker list, as recorded for each simulation run.</summary>
 		public static MuStartStopMarkerCollection LoadMarkerCollection(string csvFile){
-			DataTable dt = LoadMarkerCollectionAsDT(csvFile);
-			MuStartStopMarkerCollection ssm = MuStartStopMarkerCollection.FromDataTable(dt);
-			return ssm;
+			return MuStartStopMarkerCollection.FromDataTable(LoadMarkerCollectionAsDT(csvFile));
 		}
 
 		/// <summary>Store a marker collection permanently</summary>
 		public static void SaveMarkerCollection(string csvFile, MuStartStopMarkerCollection markers)
 		{
-			DataTable dt = markers.ToDataTable();
-			CsvFile.SaveDataTable(dt, csvFile, ";");
+			CsvFile.SaveDataTable(markers.ToDataTable(), csvFile, ";");
 		}
 
 

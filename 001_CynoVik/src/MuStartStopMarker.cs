@@ -25,7 +25,7 @@ namespace CynoVik
 		{
 			// Empty color means an unset marker, which never matches a valid definition unless one
 			// uses the same value.
-			this.MarkerColor = (ColorBGR)System.Drawing.Color.Empty;
+			this.MarkerColor = System.Drawing.Color.Empty;
 			this.REF_RecordingTime = TimeSpan.Zero;
 			this.REF_MarkerName = "";
 		}

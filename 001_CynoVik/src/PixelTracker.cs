@@ -177,7 +177,7 @@ namespace CynoVik {
 			}
 
 			//FPS measurement.
-			double thisFPS =  10000000/(double)dur.Ticks;
+			double thisFPS = MuCore.TICKS_ONE_SECOND / (double)dur.Ticks;
 			this.lastFPSs[lastFPSslot] = thisFPS;
 			this.lastFPSslot++;
 			if (this.lastFPSslot >= this.lastFPSs.Length) {

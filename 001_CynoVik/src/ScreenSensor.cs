@@ -29,9 +29,7 @@ namespace CynoVik
         public Color GetPixel()
         {
             g.CopyFromScreen(p, Point.Empty, size);
-            Color pixColor = b.GetPixel(0, 0);
-
-            return pixColor;
+            return b.GetPixel(0, 0);
         }
     }
 
@@ -46,9 +44,7 @@ namespace CynoVik
             using (Graphics g = Graphics.FromImage(b))
             {
                 g.CopyFromScreen(pos, Point.Empty, b.Size);
-                Color pixColor = b.GetPixel(0, 0);
-
-                return pixColor;
+                return b.GetPixel(0, 0);
             }
         }
     }

@@ -7,7 +7,6 @@ using System.Diagnostics;
 using System.Data;
 using System.Drawing;
 using System.Windows.Forms;
-using CynoVik;
 
 namespace CynoVik
 {
@@ -372,8 +371,8 @@ namespace CynoVik
 
             // Trigger handling runs before listeners hear of the colour, so when PixelColorChanged
             // fires, CurrentState already reflects any transition this colour caused.
-            resolveColor((ColorBGR)e.PxColor);
-            OnPixelColorChanged(new MuCaptureColorEventArgs((ColorBGR)e.PxColor));
+            resolveColor(e.PxColor);
+            OnPixelColorChanged(new MuCaptureColorEventArgs(e.PxColor));
         }
         #endregion
 #region PRIVATE METHODS
@@ -436,9 +435,7 @@ namespace CynoVik
         /// </summary>
         private void addRecord(ColorBGR color, string msg = "")
         {
-            string perfLabel = "muCap\tAddRecord";
-            TimeSpan tva = TimecodeCurrentAccurateTime;
-            MuPerformance.Log(perfLabel, tva.Ticks);
+            MuPerformance.Log("muCap\tAddRecord", TimecodeCurrentAccurateTime.Ticks);
             if (msg == "")
                 msg = markers.GetMarkerText(color, "undefined marker");
             // The accurate timecode is read a second time here, so the ticks stored can differ

@@ -106,13 +106,13 @@ namespace CynoVik
         /// <summary>
         /// Path where the captured video should be saved to. 
         /// </summary>
-        public string VideoFilePath { get { string fp = replaceWcards(_videofilepath, true); return fp; } }
+        public string VideoFilePath { get { return replaceWcards(_videofilepath, true); } }
 
         /// <summary>
         /// Expands the host name but keeps %nn%, so the result is still a template for later
         /// passes.
         /// </summary>
-        public string VideoFilePathRawNum { get { string fp = replaceWcards(_videofilepath, false); return fp; } }
+        public string VideoFilePathRawNum { get { return replaceWcards(_videofilepath, false); } }
 
         public string VideoFilePathRaw { get { return _videofilepath; } set { _videofilepath = value; } }
 
@@ -120,9 +120,9 @@ namespace CynoVik
         /// <summary>
         /// Path where ticks should be saved to. 
         /// </summary>
-        public string TicksFilePath { get { string fp = replaceWcards(_csvtickspath, true); return fp; } }
+        public string TicksFilePath { get { return replaceWcards(_csvtickspath, true); } }
 
-        public string TicksFilePathRawNum { get { string fp = replaceWcards(_csvtickspath, false); return fp; } }
+        public string TicksFilePathRawNum { get { return replaceWcards(_csvtickspath, false); } }
         
         public string TicksFilePathRaw { get { return _csvtickspath; } set { _csvtickspath = value; } }
 
@@ -247,7 +247,7 @@ namespace CynoVik
                 {
                     switch (config.Key)
                     {
-                        case "ShowDebugWindow": _showDebugWindow = System.Convert.ToBoolean(config.Value); break;
+                        case "ShowDebugWindow": _showDebugWindow = Convert.ToBoolean(config.Value); break;
                         case "AllowQuit": _allowQuit = Convert.ToBoolean(config.Value); break;
                         case "GraphicMode": _graphicMode = Convert.ToBoolean(config.Value); break;
                         case "MultiRecord": _multiRec = Convert.ToBoolean(config.Value); break;

@@ -12,7 +12,7 @@ namespace muCap.Tests
     /// </summary>
     public class MarkerTests
     {
-        const long S = 10000000;
+        const long S = MuCore.TICKS_ONE_SECOND;
         static readonly ColorBGR A = ColorBGR.From(10, 20, 30);
 
         [Fact]
