@@ -143,7 +143,7 @@ namespace CynoVik
                 else
                     throw new FormatException("24bit BGR format: no color specified.");
             }
-            String[] ss = (s as string).Split(new[] { ',', ';' });
+            String[] ss = s.Split(new[] { ',', ';' });
             if (ss.Length == 1)
             {
                 int r = int.Parse(ss[0]);

@@ -180,7 +180,7 @@ namespace CynoVik
         /// <returns>DataTable containing data, columns taken from CSV first line.</returns>
         public static DataTable LoadDataTable(string path, string separator = ";")
         {
-            return LoadDataTable(path, (List<DataColumn>)null, separator);
+            return LoadDataTable(path, null, separator);
         }
 
         /// <summary>
@@ -250,8 +250,7 @@ namespace CynoVik
                             }
                             else if (cols[columnNames[j]].DataType == typeof(Guid))
                             {
-                                Guid uuid = Guid.Parse(currLine[j]);
-                                row[columnNames[j]] = uuid;
+                                row[columnNames[j]] = Guid.Parse(currLine[j]);
                             }
                             else
                             {

@@ -231,8 +231,7 @@ namespace CynoVik
         {
             if (level <= fileLogLevel)
             {
-                DateTime dt = DateTime.Now;
-                String dt_str = dt.ToString("yyyy-MM-dd HH:mm:ss.ff") + "|" + enToStr(level) + "| " + text;
+                String dt_str = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss.ff") + "|" + enToStr(level) + "| " + text;
                 sLog.WriteLine(dt_str);
             }
             if (level <= consoleLogLevel)

@@ -32,32 +32,28 @@ namespace CynoVik
 
         public string VideoFilePath { get 
             {
-                string result = replaceWcards(_videofilepath);
-                return result;
+                return replaceWcards(_videofilepath);
             } 
         }
         public string VideoFilePathRawNum
         {
             get
             {
-                string result = replaceWcards(_videofilepath, false);
-                return result;
+                return replaceWcards(_videofilepath, false);
             }
         }
         public string VideoFilePathRaw { get { return _videofilepath; } set { _videofilepath = value; } }
 
         public string TicksFilePath { get 
             {
-                string result = replaceWcards(_csvtickspath);
-                return result;
+                return replaceWcards(_csvtickspath);
             } 
         }
         public string TicksFilePathRawNum
         {
             get
             {
-                string result = replaceWcards(_csvtickspath, false);
-                return result;
+                return replaceWcards(_csvtickspath, false);
             }
         }
         public string TicksFilePathRaw { get { return _csvtickspath; } set { _csvtickspath = value; } }

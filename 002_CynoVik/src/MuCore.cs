@@ -147,7 +147,7 @@ namespace CynoVik
             MuEventMarkerCollection markerDefs)
         {
             // about 10 hours - longer problems for machines?
-            const long oneHalfDay = MuCore.TICKS_ONE_MINUTE * 60 * 10;
+            const long tenHours = MuCore.TICKS_ONE_MINUTE * 60 * 10;
             // Markers merged into their successor are collected first and removed after the loop,
             // because removing them inside the foreach would invalidate the enumerator.
             MuStartStopMarkerCollection delList = new MuStartStopMarkerCollection(); // helper to clean up markers
@@ -160,7 +160,7 @@ namespace CynoVik
                 MuEventMarker def = markerDefs[m.MarkerColor];
                 // special case: 0 means end time to infinity (last record)
                 if(def.DefaultDurationTicks == 0)
-                    m.StopTimeTicks = m.StartTimeTicks + oneHalfDay; // about 10 hours
+                    m.StopTimeTicks = m.StartTimeTicks + tenHours;
                 else
                     m.StopTimeTicks = m.StartTimeTicks + def.DefaultDurationTicks;
                 // fix if no current marker is set
@@ -248,7 +248,7 @@ namespace CynoVik
         {
             if(Math.Abs(ticks) > TICKS_ONE_YEAR)
                 throw new ArgumentOutOfRangeException("Ticks", "More than a year is a bit long, don't you think? (Just making sure we don't get any overflows.)");
-            return ((Double)ticks / (Double)TICKS_ONE_SECOND);
+            return ((Double)ticks / TICKS_ONE_SECOND);
         }
         public static Int64 SecsToTicks(Double secondsfrac)
         {
@@ -256,7 +256,7 @@ namespace CynoVik
             // truncates fractions smaller than one tick.
             if(Math.Abs(secondsfrac) > TicksToSecs(TICKS_ONE_YEAR))
                 throw new ArgumentOutOfRangeException("Seconds", "More than a year is a bit long, don't you think? (Just making sure we don't get any overflows.)");
-            return (Int64)(secondsfrac * (Double)TICKS_ONE_SECOND);
+            return (Int64)(secondsfrac * TICKS_ONE_SECOND);
         }
     }
 }

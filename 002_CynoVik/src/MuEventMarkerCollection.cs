@@ -100,10 +100,8 @@ namespace CynoVik
                 defaultDuration = MuCore.SecsToTicks(10);
             }
             // Create full marker
-            MuEventMarker newMarker = new MuEventMarker(
+            return new MuEventMarker(
                 newMarkerCol, UniqueName, newMarkerID, newMarkerDisplayCol, newMarkerTriggerKey, defaultDuration);
-            // return it
-            return newMarker;
         }
         #endregion
         public void Add(MuEventMarker marker)
@@ -201,11 +199,11 @@ namespace CynoVik
                         break;
                     }
                 }
-                valid = valid && !(_hasDuplicateIDs);
+                valid = valid && !(HasDuplicateIDs);
                 return valid;
             }
         }
-        private bool _hasDuplicateIDs
+        private bool HasDuplicateIDs
         {
             get
             {

@@ -42,9 +42,9 @@ namespace CynoVik
                 bindmarkers.DataSource = markerlist;
                 // The buttons are enabled only when a collection is present and editing is
                 // allowed.
-                bool dw = !(value == null);
-                this.btnNewMarker.Enabled = dw && AllowEdit;
-                this.btnDeleteMarker.Enabled = dw && AllowEdit;
+                bool hasMarkers = value != null;
+                this.btnNewMarker.Enabled = hasMarkers && AllowEdit;
+                this.btnDeleteMarker.Enabled = hasMarkers && AllowEdit;
                 this.Refresh();
             }
             get { return markerlist; }
