@@ -10,7 +10,7 @@ namespace CynoVik
         /// Scans every participant on each read, so it costs time proportional to the collection
         /// size; 0 when empty.
         /// </summary>
-        private int highestID
+        private int HighestID
         {
             get
             {
@@ -25,17 +25,17 @@ namespace CynoVik
         {
             // New IDs are one above the current maximum, so with IDs 1, 2 and 5 the next
             // participant gets 6.
-            FrParticipant bl = new FrParticipant(highestID + 1, ParticipantName);
-            this.Add(bl);
-            return bl;
+            FrParticipant participant = new FrParticipant(HighestID + 1, ParticipantName);
+            this.Add(participant);
+            return participant;
         }
 
         public void Add(FrParticipant participant)
         {
             // IDs must strictly increase in order of addition; a participant with an ID at or
             // below the current maximum is rejected even when that ID is unused.
-            if (participant.UniqueID <= highestID)
-                throw new ArgumentException("Participant with ID " + highestID.ToString() + " already exists!");
+            if (participant.UniqueID <= HighestID)
+                throw new ArgumentException("Participant with ID " + HighestID.ToString() + " already exists!");
 
             this.List.Add(participant);
         }
@@ -43,7 +43,6 @@ namespace CynoVik
         public void Remove(int index)
         {
             this.List.RemoveAt(index);
-            return;
         }
 
         public FrParticipant this[int index]

@@ -50,13 +50,10 @@ namespace CynoVik
         /// </summary>
         public static void FuzzMarkerTimes(ref FrStartStopMarkerCollection markerList, long ticks=10000)
         {
-            long tmpval;
             foreach (FrStartStopMarker ssm in markerList)
             {
-                tmpval = ssm.StartTimeTicks / ticks;
-                ssm.StartTimeTicks = tmpval * ticks;
-                tmpval = ssm.StopTimeTicks / ticks;
-                ssm.StopTimeTicks = tmpval * ticks;
+                ssm.StartTimeTicks = ssm.StartTimeTicks / ticks * ticks;
+                ssm.StopTimeTicks = ssm.StopTimeTicks / ticks * ticks;
             }
         }
 

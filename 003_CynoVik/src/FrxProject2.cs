@@ -81,13 +81,13 @@ namespace CynoVik
             FrxProject2 p = new FrxProject2();
             using (System.IO.Compression.ZipArchive ziparchive = ZipFile.Open(filename, ZipArchiveMode.Read))
             {
-                ZipArchiveEntry readmeEntry = ziparchive.GetEntry("Meta.xml");
+                ZipArchiveEntry metaEntry = ziparchive.GetEntry("Meta.xml");
                 // Both the metadata entry and the content-types entry must be present for the
                 // archive to count as a project file.
-                if (readmeEntry == null || ziparchive.GetEntry("[Content_Types].xml") == null)
+                if (metaEntry == null || ziparchive.GetEntry("[Content_Types].xml") == null)
                     throw new FileLoadException("Error loading " + filename + ". Not a FaceReader 5 project file.");
 
-                using (System.IO.Stream fstream = readmeEntry.Open())
+                using (System.IO.Stream fstream = metaEntry.Open())
                     p.ReadMetaXMLFile(fstream);
 
                 p.ProjectFilename = filename;
@@ -117,27 +117,27 @@ namespace CynoVik
             // place, so entries from an earlier save are kept unless deleted below.
             using (ZipArchive ziparchive = ZipFile.Open(ProjectFilename, ZipArchiveMode.Update))
             {
-                ZipArchiveEntry readmeEntry;
-                System.IO.Stream entryStream, fstream;
+                ZipArchiveEntry entry;
+                System.IO.Stream resourceStream, fstream;
 
                 // The content-types entry is written once from the embedded resource and left
                 // alone on later saves.
                 if (ziparchive.GetEntry("[Content_Types].xml") == null)
                 {
-                    readmeEntry = ziparchive.CreateEntry("[Content_Types].xml");
-                    entryStream = assembly.GetManifestResourceStream("CynoVik.Resources.[Content_Types].xml");
-                    fstream = readmeEntry.Open();
-                    entryStream.CopyTo(fstream);
+                    entry = ziparchive.CreateEntry("[Content_Types].xml");
+                    resourceStream = assembly.GetManifestResourceStream("CynoVik.Resources.[Content_Types].xml");
+                    fstream = entry.Open();
+                    resourceStream.CopyTo(fstream);
                     fstream.Dispose();
-                    entryStream.Dispose();
+                    resourceStream.Dispose();
                 }
 
                 // The metadata entry is deleted and recreated on every save so the written XML
                 // never keeps trailing bytes from a longer previous version.
-                readmeEntry = ziparchive.GetEntry("Meta.xml");
-                if (readmeEntry != null) readmeEntry.Delete();
-                readmeEntry = ziparchive.CreateEntry("Meta.xml");
-                fstream = readmeEntry.Open();
+                entry = ziparchive.GetEntry("Meta.xml");
+                if (entry != null) entry.Delete();
+                entry = ziparchive.CreateEntry("Meta.xml");
+                fstream = entry.Open();
 
                 WriteMetaXMLFile(fstream);
 
@@ -161,12 +161,12 @@ namespace CynoVik
                         // already stored under that part name survives a save.
                         if (ziparchive.GetEntry(a.StorableResultsPartID) == null)
                         {
-                            readmeEntry = ziparchive.CreateEntry(a.StorableResultsPartID);
-                            entryStream = assembly.GetManifestResourceStream("CynoVik.Resources.PxAx.xml");
-                            fstream = readmeEntry.Open();
-                            entryStream.CopyTo(fstream);
+                            entry = ziparchive.CreateEntry(a.StorableResultsPartID);
+                            resourceStream = assembly.GetManifestResourceStream("CynoVik.Resources.PxAx.xml");
+                            fstream = entry.Open();
+                            resourceStream.CopyTo(fstream);
                             fstream.Dispose();
-                            entryStream.Dispose();
+                            resourceStream.Dispose();
                         }
                     }
                 }
@@ -270,10 +270,9 @@ namespace CynoVik
 
             xproject.AppendChild(Participants.ToXml(xdocContext));
             xproject.AppendChild(EventMarkers.ToXml(xdocContext));
-            XmlNode n = xdocContext.CreateElement("Stimuli");
-            xproject.AppendChild(n);
+            xproject.AppendChild(xdocContext.CreateElement("Stimuli"));
             // Written after the collections, using the participant count at the time of saving.
-            FrxHelper.xmlappendel(xdocContext, xproject, "UID", (long)this.UID);
+            FrxHelper.xmlappendel(xdocContext, xproject, "UID", this.UID);
             return xproject;
 
         }

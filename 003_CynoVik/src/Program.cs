@@ -1,5 +1,4 @@
 using System;
-using CynoVik;
 using System.Windows.Forms;
 
 namespace CynoVik
