@@ -269,13 +269,13 @@ namespace CynoVik
                             // Accepts forms such as (20,24), "20;24" or 20,24. The brackets and
                             // quotes are stripped and exactly two parts are required. Surrounding
                             // spaces are tolerated by Convert.ToInt32.
-                            string tmpPpos = config.Value.Replace("(", "");
-                            tmpPpos = tmpPpos.Replace(")", "");
-                            tmpPpos = tmpPpos.Replace("\"", "");
-                            string[] aPArpos = tmpPpos.Split(',', ';');
-                            if (aPArpos.Length == 2)
+                            string pos = config.Value.Replace("(", "");
+                            pos = pos.Replace(")", "");
+                            pos = pos.Replace("\"", "");
+                            string[] coords = pos.Split(',', ';');
+                            if (coords.Length == 2)
                             {
-                                _pixelPos = new Point(Convert.ToInt32(aPArpos[0]), Convert.ToInt32(aPArpos[1]));
+                                _pixelPos = new Point(Convert.ToInt32(coords[0]), Convert.ToInt32(coords[1]));
                             }
                             else
                             {

@@ -163,13 +163,13 @@ namespace CynoVik
 							_csvdefpath = p.Value;
 							break;
 						case "ScreenPixelPos":
-							string n = p.Value.Replace("(", "");
-							n = n.Replace(")", "");
-							n = n.Replace("\"", "");
-							string[] xa = n.Split(new char[] { ',', ';' });
-							if (xa.Length == 2)
+							string pos = p.Value.Replace("(", "");
+							pos = pos.Replace(")", "");
+							pos = pos.Replace("\"", "");
+							string[] coords = pos.Split(new char[] { ',', ';' });
+							if (coords.Length == 2)
 							{
-								_pixelPos = new Point(Convert.ToInt32(xa[0]), Convert.ToInt32(xa[1]));
+								_pixelPos = new Point(Convert.ToInt32(coords[0]), Convert.ToInt32(coords[1]));
 							}
 							else
 								throw new ArgumentException("Invalid value in " + p.Key + ": " + p.Value);

@@ -213,7 +213,7 @@ namespace CynoVik
             // The end is not clamped to the video length, so ffmpeg simply stops at the end of the
             // file.
             long ceTicks = markerList[0].StopTimeTicks + buffer_after;
-            MuCutPointCollection o = new MuCutPointCollection();
+            MuCutPointCollection cutpoints = new MuCutPointCollection();
             MuCutPoint p = new MuCutPoint(csTicks, ceTicks);
             // come to the rest afterwards
             foreach(MuStartStopMarker m in markerList)
@@ -231,13 +231,13 @@ namespace CynoVik
                 {
                     // The cut point is only stored once a large enough gap shows that it cannot
                     // grow any further.
-                    o.Add(p);
+                    cutpoints.Add(p);
                     p = new MuCutPoint(csTicks, ceTicks);
                 }
             }
             // add the remainder as well
-            o.Add(p);
-            return o;
+            cutpoints.Add(p);
+            return cutpoints;
         }
 
         /// <summary>
